@@ -109,6 +109,24 @@ public class ButtonsManager : MonoBehaviour {
 					loadingScreen.transform.localScale = new Vector3(0.064f,0.06f,0.06f);
 				}
 			}
+
+			// On the title screen Escape opens the exit prompt and hides the title art, as the
+			// sound menu does; No shows the art again.
+			if(gameObject.GetComponent<GeneralScript>().currentInterface == "TitleScreen" && interfataDeschisa == false){
+				exitScreen = Instantiate(Resources.Load("ExitScreen")) as GameObject;
+				exitScreen.transform.parent = GameObject.Find("Main Camera").transform;
+				exitScreen.transform.localPosition = new Vector3(0f,0f,0.4f);
+				exitScreen.transform.localRotation = new Quaternion(0,0,0,0);
+				titleAlignLeft = GameObject.Find("Left");
+				titleAlignLeft.SetActive(false);
+				titleAlignRight = GameObject.Find("Right");
+				titleAlignRight.SetActive(false);
+				flare1 = GameObject.Find("Flare1");
+				flare1.SetActive(false);
+				flare2 = GameObject.Find("Flare2");
+				flare2.SetActive(false);
+				interfataDeschisa = true;
+			}
 		}
 
 		// Touch input is handled on non-PC builds and mouse input on PC; only colliders on the
@@ -326,9 +344,8 @@ public class ButtonsManager : MonoBehaviour {
 										GeneralScript.soundManagerRef.stopFxSounds();
 									}
 							Destroy(GameObject.Find("ExitScreen(Clone)"));
-							// Closing the exit screen shows the title art through fields set by
-							// OptionsButton, so it relies on the sound menu having been opened
-							// earlier.
+							// Closing the exit screen shows the title art that Escape hid when it
+							// opened.
 							titleAlignLeft.SetActive(true);
 							titleAlignRight.SetActive(true);
 							flare1.SetActive(true);

@@ -13,7 +13,7 @@ public class TextManager {
 		string[] strArray = str3.Split(new char[] { ' ' });
 		for (int i = 0; i < strArray.Length; i++)
 		{
-			str2 = str2 + strArray[i];
+			str2 = str2 + strArray[i] + " ";
 			mesh.text = str2;
 			Vector3 eulerAngles = mesh.transform.eulerAngles;
 			mesh.transform.eulerAngles = new Vector3(0f, 0f, 0f);
@@ -51,7 +51,7 @@ public class TextManager {
 			str = string.Empty;
 			for (int i = 0; i < strArray.Length; i++)
 			{
-				str2 = str2 + strArray[i];
+				str2 = str2 + strArray[i] + " ";
 				mesh.text = str2;
 				Vector3 eulerAngles = mesh.transform.eulerAngles;
 				mesh.transform.eulerAngles = new Vector3(0f, 0f, 0f);
