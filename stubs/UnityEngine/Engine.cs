@@ -77,14 +77,14 @@ namespace UnityEngine
 		{
 			Time.frameCount++;
 			Time.deltaTime = FrameTime * Time.timeScale;
-			time += Time.deltaTime;
-			realTime += FrameTime;
+			time += 0.02 * Time.timeScale;
+			realTime += 0.02;
 			foreach (MonoBehaviour s in scripts.ToArray())
 				if (!s.started && Runs(s, false)) { s.started = true; Send(s, "Start"); }
-			fixedAccumulator += Time.deltaTime;
-			while (Time.timeScale > 0 && fixedAccumulator >= FrameTime - 1e-7)
+			fixedAccumulator += 0.02 * Time.timeScale;
+			while (Time.timeScale > 0 && fixedAccumulator >= 0.02 - 1e-9)
 			{
-				fixedAccumulator -= FrameTime;
+				fixedAccumulator -= 0.02;
 				float dt = Time.deltaTime;
 				Time.deltaTime = FrameTime;
 				Broadcast("FixedUpdate");
