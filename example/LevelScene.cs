@@ -5,6 +5,9 @@ using UnityEngine;
 public static class LevelScene
 {
 	static readonly float[] missionZ = { 40, 90, 140 };
+	// Missions 1..3 of each level as LevelManager's table has them: Parking, Time trial, Damage,
+	// Chase by the police. Only parking spots get a ParkingCheck.
+	static readonly string[] missions = { "PPC", "PPT", "PPT", "TDP", "PCP", "DTT", "PCP", "TPC", "TPT", "DTC" };
 	// Gates across the player's road, kept out of the spots where the car stops in a mission.
 	static readonly float[] roadGates = { 10, 20, 31, 49, 60, 70, 81, 99, 110, 120, 131, 149, 160, 170 };
 	static int gates;
@@ -41,9 +44,10 @@ public static class LevelScene
 
 		Traffic();
 
-		// The police waits a little behind where the car stops before the police mission
-		// (mission 2 on levels 5 and 7, else mission 3); the gate just ahead of it is its first.
-		float policeZ = (level == 5 || level == 7 ? missionZ[0] : missionZ[1]) - 12;
+		// The police waits a little behind where the car stops before the chase; the gate just
+		// ahead of it is its first.
+		string row = missions[level - 1];
+		float policeZ = missionZ[System.Math.Max(row.IndexOf('C'), 1) - 1] - 15;
 		GameObject police = Car("PoliceCarBot", null, new Vector3(0, 0, policeZ), 0, "policeBody", m, w);
 		PoliceCarController cop = police.AddComponent<PoliceCarController>();
 		cop.engine = new PoliceCarController.Engine();
@@ -56,31 +60,29 @@ public static class LevelScene
 		Box("Road", null, new Vector3(50, -0.5f, 90), new Vector3(200, 1, 260), "Default", false).AddComponent<Renderer>();
 		Transform waypoints = new GameObject("Waypoints").transform;
 		foreach (float z in roadGates)
-			Gate(waypoints, 0, z, 10, 1).tag = z == policeZ + 3 ? "Police" : "Untagged";
-		// Traffic loop, driven anticlockwise: south road east, east road north, north road west,
-		// west road south, with a cross street at z = 90 from the east road to the west road.
-		float[] xs = { 55, 70, 85 }, east = { 35, 49, 63, 117, 131, 145 }, west = { 146, 132, 118, 104, 76, 62, 48, 34 };
-		foreach (float x in xs) { Gate(waypoints, x, 20, 1, 10); Gate(waypoints, x, 160, 1, 10); }
-		foreach (float z in east) Gate(waypoints, 100, z, 10, 1);
-		foreach (float z in west) Gate(waypoints, 40, z, 10, 1);
-		foreach (float x in new float[] { 74, 61 }) Gate(waypoints, x, 90, 1, 10);
-		foreach (Vector3 c in new[] { new Vector3(40, 0, 20), new Vector3(100, 0, 20), new Vector3(100, 0, 160), new Vector3(40, 0, 160), new Vector3(40, 0, 90) })
-			Gate(waypoints, c.x, c.z, 10, 10);
-		// The east road forks: 1 before the cross street, 2 into it, 3 straight on.
+			Gate(waypoints, 0, z, 10, 1).tag = z == policeZ + 6 ? "Police" : "Untagged";
+		// Traffic loop, driven clockwise (bots keep right and turn right well): west road north,
+		// north road east, east road south, south road west, and a cross street at z = 90.
+		foreach (float z in new float[] { 34, 48, 62, 117, 131, 145 }) Gate(waypoints, 40, z, 10, 1);
+		foreach (float z in new float[] { 34, 48, 62, 76, 110, 128, 146 }) Gate(waypoints, 100, z, 10, 1);
+		foreach (float x in new float[] { 55, 70, 85 }) { Gate(waypoints, x, 20, 1, 10); Gate(waypoints, x, 160, 1, 10); }
+		Gate(waypoints, 66, 90, 1, 10);
+		float[] squares = { 40, 20, 40, 160, 100, 160, 100, 90, 100, 20 };
+		for (int i = 0; i < squares.Length; i += 2) Gate(waypoints, squares[i], squares[i + 1], 10, 10);
+		// The west road forks: 1 before the cross street, 2 into it, 3 straight on.
 		GameObject fork = new GameObject("IntersectionRoads");
 		fork.AddComponent<IntersectionRoads>();
-		Vector3[] branches = { new Vector3(100, 10, 77), new Vector3(87, 1, 90), new Vector3(100, 10, 103) };
+		GameObject[] branches = { Gate(fork.transform, 40, 77, 10, 1), Gate(fork.transform, 53, 90, 1, 10), Gate(fork.transform, 40, 103, 10, 1) };
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject branch = Gate(fork.transform, branches[i].x, branches[i].z, branches[i].y, 11 - branches[i].y);
-			branch.name = "Waypoint_Intersection" + (i + 1);
-			branch.AddComponent<Renderer>();
+			branches[i].name = "Waypoint_Intersection" + (i + 1);
+			branches[i].AddComponent<Renderer>();
 		}
 
 		for (int i = 1; i <= 3; i++)
 		{
 			GameObject mission = Box("Mission" + i, null, new Vector3(0, 2, missionZ[i - 1]), new Vector3(6, 4, 10), "Default", true);
-			mission.AddComponent<ParkingCheck>();
+			if (row[i - 1] == 'P') mission.AddComponent<ParkingCheck>();
 			Obj("MissionActive" + i, mission.transform, Vector3.zero, Vector3.one).AddComponent<Renderer>();
 		}
 
@@ -99,13 +101,13 @@ public static class LevelScene
 		Box("ColliderCircuit", null, new Vector3(0, 2, -6), new Vector3(12, 4, 1), "ColliderCircuit", false);
 	}
 
-	// Two traffic cars: one on the south road near the start, one on the far north road.
+	// Two traffic cars: one on the west road near the start, one on the far north road.
 	static void Traffic()
 	{
 		GameObject bots = new GameObject("BotManager");
 		bots.AddComponent<BotManager>();
-		Vector3[] at = { new Vector3(48, 0, 17), new Vector3(92, 0, 163) };
-		float[] yaw = { 90, 270 };
+		Vector3[] at = { new Vector3(43, 0, 38), new Vector3(62, 0, 157) };
+		float[] yaw = { 0, 90 };
 		for (int i = 0; i < 2; i++)
 		{
 			Transform[] m = new Transform[4];

@@ -108,7 +108,7 @@ namespace UnityEngine
 				return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
 			}
 		}
-		static float Wrap(double rad) { double d = rad * Mathf.Rad2Deg % 360; if (d < 0) d += 360; return (float)d; }
+		static float Wrap(double rad) { double d = rad * Mathf.Rad2Deg % 360; if (d < 0) d += 360; return d > 359.9995 ? 0 : (float)(d + 0.0); }
 	}
 
 	public static class Mathf
