@@ -211,15 +211,21 @@ namespace UnityEngine
 		static void Contacts()
 		{
 			List<Collider> all = new List<Collider>();
-			foreach (Collider c in Colliders()) { Vector3 a, b; if (c.Box(out a, out b)) all.Add(c); }
+			List<Bounds> boxes = new List<Bounds>();
+			List<Rigidbody> bodies = new List<Rigidbody>();
+			foreach (Collider c in Colliders())
+			{
+				Vector3 a, b;
+				if (!c.Box(out a, out b)) continue;
+				all.Add(c); boxes.Add(c.bounds); bodies.Add(c.attachedRigidbody);
+			}
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
 			List<KeyValuePair<Collider, Collider>> fresh = new List<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if ((ra == null && rb == null) || ra == rb || !Overlap(a.bounds, b.bounds)) continue;
+					if ((bodies[i] == null && bodies[j] == null) || bodies[i] == bodies[j] || !Overlap(boxes[i], boxes[j])) continue;
 					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b);
 					now.Add(pair);
 					if (!contacts.Contains(pair)) fresh.Add(pair);
