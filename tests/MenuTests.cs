@@ -169,6 +169,27 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void TweenTypes_EachMovesOverTime_AndEndsWhereItShould()
+	{
+		Host.Start(new string[0]);
+		CustomTween tween = Find("GeneralScript").GetComponent<CustomTween>();
+		var ends = new Dictionary<string, Vector3> {
+			{ "MoveTo", new Vector3(0, 0.25f, 0) }, { "MoveFrom", Vector3.zero }, { "ScaleTo", new Vector3(0, 0.25f, 0) },
+			{ "ScaleFrom", new Vector3(1, 1, 1) }, { "RotateTo", new Vector3(0, 0.25f, 0) }, { "RotateFrom", Vector3.zero },
+			{ "RotateBy", new Vector3(0, 90, 0) } };
+		foreach (var end in ends)
+		{
+			Transform box = new GameObject(end.Key).transform;
+			System.Func<Vector3> read = () => end.Key.StartsWith("Move") ? box.position : end.Key.StartsWith("Scale") ? box.localScale : box.eulerAngles;
+			Assert.True(tween.CustomTweenType(end.Key, box.gameObject, 0, 0.25f, 0, 0.2f));
+			Run("frames 3");
+			Assert.True(Vector3.Distance(read(), end.Value) > 0.01f, end.Key);
+			Run("frames 10");
+			Assert.True(Vector3.Distance(read(), end.Value) < 0.001f, end.Key);
+		}
+	}
+
+	[Fact]
 	public void TweenHelpers_UnknownTypes_MoveOrColourAnyway_ButNeverFade()
 	{
 		Host.Start(new string[0]);
