@@ -23,6 +23,16 @@ public static class Host
 	{
 		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
+		try { return Command(words); }
+		catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+		{
+			Console.WriteLine("bad command: " + line);
+			return true;
+		}
+	}
+
+	static bool Command(string[] words)
+	{
 		int count = words.Length > 2 ? int.Parse(words[2], CultureInfo.InvariantCulture) : 1;
 		switch (words[0])
 		{

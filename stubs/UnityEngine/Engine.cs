@@ -61,7 +61,7 @@ namespace UnityEngine
 				if (go.transform.parent == null && !go.keep) DestroyNow(go);
 			Application.loadedLevelName = name;
 			Application.loadedLevel = scene.Key;
-			int first = objects.Count(go => !go.destroyed);
+			int first = objects.Count;
 			deferAwake++;
 			scene.Value();
 			deferAwake--;
