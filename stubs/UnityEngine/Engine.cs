@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static double time, realTime, fixedAccumulator;
 		static string pendingLevel;
 		static readonly Dictionary<string, KeyValuePair<int, Action>> scenes = new Dictionary<string, KeyValuePair<int, Action>>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static Collider hovered;
 
 		/// <summary>Every line logged: Debug.Log, print, analytics, page scripts, tweets, quit.</summary>
@@ -155,7 +155,7 @@ namespace UnityEngine
 
 		static MethodInfo Find(Type type, string name)
 		{
-			string key = type.FullName + "." + name;
+			var key = (type, name);
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found)) return found;
 			for (Type t = type; t != null && found == null; t = t.BaseType)
@@ -220,29 +220,26 @@ namespace UnityEngine
 			if (go == null)
 			{
 				Component c = (Component)obj;
-				MonoBehaviour s = c as MonoBehaviour;
-				if (s != null && s.awoken && s.enabled && c.gameObject.activeInHierarchy) Send(s, "OnDisable");
-				if (s != null && s.awoken) Send(s, "OnDestroy");
-				c.destroyed = true;
+				Retire(c, c.gameObject.activeInHierarchy);
 				c.gameObject.components.Remove(c);
-				if (s != null) scripts.Remove(s);
 				return;
 			}
 			foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
 			bool active = go.activeInHierarchy;
-			foreach (Component c in go.components.ToArray())
-			{
-				MonoBehaviour s = c as MonoBehaviour;
-				if (s == null) continue;
-				if (s.awoken && s.enabled && active) Send(s, "OnDisable");
-				if (s.awoken) Send(s, "OnDestroy");
-				s.destroyed = true;
-				scripts.Remove(s);
-			}
+			foreach (Component c in go.components.ToArray()) Retire(c, active);
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-			foreach (Component c in go.components) c.destroyed = true;
 			go.destroyed = true;
 			objects.Remove(go);
+		}
+
+		// A destroyed component; a script first gets OnDisable (when it was running) and OnDestroy.
+		static void Retire(Component c, bool active)
+		{
+			MonoBehaviour s = c as MonoBehaviour;
+			if (s != null && s.awoken && s.enabled && active) Send(s, "OnDisable");
+			if (s != null && s.awoken) Send(s, "OnDestroy");
+			c.destroyed = true;
+			if (s != null) scripts.Remove(s);
 		}
 
 		/// <summary>The active objects as indented lines: name, world position, any text.</summary>
