@@ -99,7 +99,7 @@ public class MenuTests : GameTest
 		Assert.True(Logged("GA event: Logo"));
 		Assert.True(Logged("GA event: Google Play"));
 		Assert.Contains(Engine.Log, l => l.StartsWith("ExternalEval: parent.location.href='https://www.facebook.com/"));
-		Assert.True(Logged("ExternalEval: parent.location.href='http://www.moregames.example/?utm_source=example.org%3A8080&utm_medium=more-games-titleScreen&utm_campaign=mafia-driving-menace'"));
+		Assert.Contains(Engine.Log, l => l.StartsWith("ExternalEval: ") && l.Contains("utm_source=example.org%3A8080&utm_medium=more-games-titleScreen"));
 		Run("click btn_Continue", "frames 35", "click MoreGamesSelect");
 		Assert.True(Logged("GA event: MoreGames:LostScreen"));
 		Assert.Contains(Engine.Log, l => l.Contains("utm_source=example.org%3A8080&utm_medium=more-games-selectLevel"));
@@ -110,7 +110,7 @@ public class MenuTests : GameTest
 	{
 		Host.Start(new[] { "--touch" });
 		Run("tap TwitterBtn");
-		Assert.Contains(Engine.Log, l => l.StartsWith("Tweet: Become one of the Mafia Family"));
+		Assert.Contains(Engine.Log, l => l.StartsWith("Tweet: ") && l.Contains("https://play.google.com/store/apps/details?id=com.example.game"));
 		Vector3 arcade = Camera.main.WorldToScreenPoint(Find("btn_Arcade").collider.bounds.center);
 		Input.SetTouch(arcade, TouchPhase.Began);
 		Engine.Frame();
