@@ -86,7 +86,7 @@ public class CustomTween : MonoBehaviour {
 		// A single point is passed under "position" instead of "path", since a path needs at least
 		// two points.
 		if( customPath.Length == 1 ){
-	        args.Add("position", customPath );
+	        args.Add("position", customPath[0] );
 		} else {
 	        args.Add("path", customPath);
 		}

@@ -126,10 +126,9 @@ public class iTween : MonoBehaviour {
 		return from ? new Vector3[] { end, cur } : new Vector3[] { cur, end };
 	}
 
-	// The end value: a whole vector under key (or the first of an array), then any of x, y, z.
+	// The end value: a whole vector under key, then any of x, y, z.
 	Vector3 Target (Vector3 v, string key) {
 		object o = args[key];
-		if (o is Vector3[]) o = ((Vector3[])o)[0];
 		if (o is Vector3) v = (Vector3)o;
 		v.x = F("x", v.x);
 		v.y = F("y", v.y);
