@@ -187,10 +187,12 @@ public class PoliceCarController : MonoBehaviour
         
          
         // On arrival the waypoint is untagged so it will not be picked again, since only
-        // "Police"-tagged hits count. waypointHit must be set by then; otherwise this throws.
+        // "Police"-tagged hits count. Near the player the target is the player, so the waypoint
+        // keeps its tag.
         if(RelativeWaypointPosition.magnitude < 10)
         { 
-            waypointHit.tag = "Untagged";
+            if(waypointHit != null && target == waypointHit.transform.position)
+                waypointHit.tag = "Untagged";
             searchWaypoint = true;
         }
     
@@ -350,7 +352,9 @@ public class PoliceCarController : MonoBehaviour
  
 		if(inputer.brake > 0)
         {
-			brakeTime +=Time.deltaTime;
+			// Counted once a frame, on the first wheel.
+			if(wheel == wheelFL)
+				brakeTime +=Time.deltaTime;
 			
 			// Braking longer than a second releases the brakes and restores throttle. A full stop
 			// sets brakeTime to 0 every frame, so the held brake never times out.

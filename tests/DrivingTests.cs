@@ -238,6 +238,24 @@ public class DrivingTests : GameTest
 	}
 
 	[Fact]
+	public void Police_BesideThePlayer_BrakesInTheTurnForASecond_AndKeepsItsWaypoint()
+	{
+		Level(5);
+		Run("click CloseHint");
+		Park(40);
+		Run("click CloseHint", "key UpArrow 1");
+		Transform police = Find("PoliceCarBot").transform;
+		police.position = new Vector3(0, 0.4f, 5);
+		Car.transform.position = new Vector3(8, 0.4f, 7);
+		WheelCollider wheel = police.GetComponent<PoliceCarController>().wheelFL.collider;
+		Run("frames 25");
+		Assert.Equal(24, wheel.brakeTorque, 3); // 0.3 of the brake force of 80
+		Assert.Equal("Police", Find("Waypoint3").tag); // its waypoint, far off, is not reached
+		Run("frames 30");
+		Assert.Equal(0, wheel.brakeTorque);
+	}
+
+	[Fact]
 	public void Siren_FullNear_SilentFar_FadesBetween()
 	{
 		Level(5);
