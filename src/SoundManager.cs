@@ -16,6 +16,7 @@ public class SoundManager : MonoBehaviour {
 	bool fadeOutLoop;
 	bool fadeIn ;
 	Object soundName ;
+	Object loopSoundName;
 	float maxVolume;
 	bool fadeOutComplete;
 	bool startNewLoop ;
@@ -41,9 +42,9 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	void Start () {
-		// Start runs once per SoundManager instance, so each extra instance in a scene flips
-		// soundOn again.
-		SetSoundState();
+		// Sound is turned on once; an extra instance leaves it as it is.
+		if(!soundOn)
+			SetSoundState();
 		fadeInTime = 5;
 		fadeOutTime = 1;
 	}
@@ -63,9 +64,9 @@ public class SoundManager : MonoBehaviour {
 		if(fadeIn)
 			FadeInSound(loopAudioSource, fadeInTime);		
 		
-		// A queued loop starts only after some fade-out has reported completion, which then
+		// A queued loop starts only after the loop's own fade-out has ended, which then
 		// triggers a fade-in of the new clip.
-		if(fadeOutComplete && startNewLoop){
+		if(fadeOutComplete && startNewLoop && !fadeOutLoop){
 			fadeOutComplete = false;
 			startNewLoop = false;
 			fadeIn = true;
@@ -115,12 +116,14 @@ public class SoundManager : MonoBehaviour {
 
 	/// <summary>
 	/// If a loop is already playing it is faded out first and the new clip starts with a fade-in
-	/// once that finishes. Otherwise it starts at once.
+	/// once that finishes. Otherwise it starts at once and fades in. Without _fadeIn it starts at
+	/// once at its volume.
 	/// </summary>
 	public void AddLoopSound(string sound, bool _fadeIn = true, float _maxVolume = 1,bool loop = true) {
 
 		try {
 			soundName = LoadSoundByName(sound,"Sounds");
+			loopSoundName = soundName;
 			maxVolume = _maxVolume;
 			if(loopAudioSource == null) {
 				loopAudioSource = GameObject.Find("Main Camera").AddComponent<AudioSource>();
@@ -132,24 +135,20 @@ public class SoundManager : MonoBehaviour {
 
 			if(!_fadeIn)
 				StartLoopSound(loop);
-
-			if(loopAudioSource.isPlaying){
+			else if(loopAudioSource.isPlaying){
 				fadeOutLoop = true;
 				fadeOutComplete = false;
 				startNewLoop = true;
 			}
 			else{
-				// Volume is set to 1 here, and FadeInSound only raises volume while below
-				// maxVolume times managerSoundVolume, so the fade-in ends on its first frame.
-				loopAudioSource.volume = 1;
+				// FadeInSound raises the volume from 0 up to maxVolume times managerSoundVolume.
+				loopAudioSource.volume = 0;
 				fadeIn = true;
 				StartLoopSound(loop);
 			}
 		}
 		catch {
-			// soundName is null when loading failed, so reading .name here throws again outside
-			// this try.
-			Debug.Log("something is wrong with " + soundName.name);
+			Debug.Log("something is wrong with " + sound);
 		}
 	}
 
@@ -166,7 +165,7 @@ public class SoundManager : MonoBehaviour {
 			engineAudioSource.Play();
 		}
 		catch {
-			Debug.Log("something is wrong with " + soundName.name);
+			Debug.Log("something is wrong with " + sound);
 		}
 	}
 	public void AddPoliceSound(string sound, bool loop = true) {
@@ -182,7 +181,7 @@ public class SoundManager : MonoBehaviour {
 			policeAudioSource.Play();
 		}
 		catch {
-			Debug.Log("something is wrong with " + soundName.name);
+			Debug.Log("something is wrong with " + sound);
 		}
 	}
 
@@ -215,8 +214,7 @@ public class SoundManager : MonoBehaviour {
 			}
 			fxCollisionAudioSource.clip = (AudioClip) soundName;
 			fxCollisionAudioSource.volume = 0;
-			// Looping is always on, whatever the loop argument says.
-			fxCollisionAudioSource.loop = true;
+			fxCollisionAudioSource.loop = loop;
 			
 			fxCollisionAudioSource.volume = _maxVolume * managerSoundVolume;
 			fxCollisionAudioSource.Play();
@@ -227,7 +225,7 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	void StartLoopSound(bool loop = true) {
-		loopAudioSource.clip = (AudioClip) soundName;
+		loopAudioSource.clip = (AudioClip) loopSoundName;
 		loopAudioSource.loop = loop;
 		loopAudioSource.Play();
 	}
@@ -276,13 +274,17 @@ public class SoundManager : MonoBehaviour {
 
 	public void StopAllSounds() {
 		try {
-			loopAudioSource.volume = 0;
-			if(loopAudioSource.isPlaying)
-				loopAudioSource.Pause();
+			if(loopAudioSource) {
+				loopAudioSource.volume = 0;
+				if(loopAudioSource.isPlaying)
+					loopAudioSource.Pause();
+			}
 
-			fxAudioSource.volume = 0;
-			if(fxAudioSource.isPlaying)
-				fxAudioSource.Pause();
+			if(fxAudioSource) {
+				fxAudioSource.volume = 0;
+				if(fxAudioSource.isPlaying)
+					fxAudioSource.Pause();
+			}
 		
 		}
 		catch {

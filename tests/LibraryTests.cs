@@ -4,12 +4,13 @@ using Xunit;
 public class LibraryTests : GameTest
 {
 	[Fact]
-	public void LoopSound_FadesOutIntoTheNextClip_ThenFadesIn()
+	public void LoopSound_FadesOutIntoTheNextClip_ThenFadesIn_OrSwitchesAtOnce()
 	{
 		Host.Start(new string[0]);
-		Run("frames 2");
+		Run("frames 120");
 		SoundManager sound = GeneralScript.soundManagerRef;
 		sound.AddLoopSound("GameSound", true, 1f, true);
+		sound.AddFxSound("hitbutton", false, 1f); // while the loop change waits
 		Assert.Equal("MenuSound", sound.loopAudioSource.clip.name);
 		Run("frames 20");
 		Assert.Equal("GameSound", sound.loopAudioSource.clip.name);
@@ -17,6 +18,14 @@ public class LibraryTests : GameTest
 		Assert.True(sound.loopAudioSource.volume < 0.1f);
 		Run("frames 100");
 		Assert.Equal(0.4f, sound.loopAudioSource.volume, 2);
+		sound.AddLoopSound("MenuSound", false, 1f, true);
+		Run("frames 20");
+		Assert.Equal("MenuSound", sound.loopAudioSource.clip.name);
+		Assert.Equal(0.4f, sound.loopAudioSource.volume, 2);
+		// A second manager, as after the first scene loads again, leaves the sound on.
+		Application.LoadLevel("Start");
+		Run("frames 2");
+		Assert.Equal(0.4f, SoundManager.managerSoundVolume);
 	}
 
 	[Fact]
@@ -28,7 +37,7 @@ public class LibraryTests : GameTest
 		sound.AddFxCollisionSound("CarHit", false, 1f);
 		sound.AddEngineSound("EngineCar");
 		sound.AddPoliceSound("PoliceSiren");
-		Assert.True(sound.fxCollisionAudioSource.loop);
+		Assert.False(sound.fxCollisionAudioSource.loop);
 		Assert.True(sound.engineAudioSource.isPlaying && sound.policeAudioSource.isPlaying && sound.fxAudioSource.isPlaying);
 		sound.stopEngineSounds();
 		sound.stopPoliceSounds();
@@ -57,7 +66,7 @@ public class LibraryTests : GameTest
 		SoundManager sound = GeneralScript.soundManagerRef;
 		sound.AddEngineSound("EngineCar");
 		sound.AddFxSound("hitbutton", false, 1f);
-		Run("frames 2");
+		Run("frames 120");
 		sound.StopSoundsWithFade();
 		Run("frames 10");
 		Assert.True(sound.loopAudioSource.isPlaying);
