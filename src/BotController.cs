@@ -283,15 +283,12 @@ public class BotController : MonoBehaviour
         {
             inputer.accelerate = 0;
             inputer.brake = 1;
-            // WheelActions adds frame time once per wheel, so after this reset brakeTime reaches
-            // at most four frame times. The reverse-torque branch therefore stays off while
-            // stopCar holds.
-            brakeTime = 0;
         }
         else
         {
             inputer.accelerate = 1;
             inputer.brake = 0;
+            brakeTime = 0;
         }
 
         WheelActions(wheelFL);
@@ -321,9 +318,9 @@ public class BotController : MonoBehaviour
         
         if(inputer.brake > 0)
         {
-            // This runs once per wheel, so brakeTime grows by four frame times per frame. The 1 s
-            // threshold is reached after about 0.25 s of braking.
-            brakeTime += Time.deltaTime;
+            // Counted once a frame, on the first wheel, so the brake holds for one second.
+            if(wheel == wheelFL)
+                brakeTime += Time.deltaTime;
 
             if(brakeTime > 1)
             {

@@ -224,6 +224,7 @@ public class LevelManager : MonoBehaviour
 		timeOrDamageMission = false;
 		policeMission = false;
 		hitByPolice = false;
+		paused = false;
 		CarController.stopCar = false;
 		HUDFPS.fps = 0f;
 	}
