@@ -122,8 +122,7 @@ public class SoundManager : MonoBehaviour {
 	public void AddLoopSound(string sound, bool _fadeIn = true, float _maxVolume = 1,bool loop = true) {
 
 		try {
-			soundName = LoadSoundByName(sound,"Sounds");
-			loopSoundName = soundName;
+			loopSoundName = LoadSoundByName(sound,"Sounds");
 			maxVolume = _maxVolume;
 			if(loopAudioSource == null) {
 				loopAudioSource = GameObject.Find("Main Camera").AddComponent<AudioSource>();
