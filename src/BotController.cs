@@ -288,7 +288,6 @@ public class BotController : MonoBehaviour
         {
             inputer.accelerate = 1;
             inputer.brake = 0;
-            brakeTime = 0;
         }
 
         WheelActions(wheelFL);
