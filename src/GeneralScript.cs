@@ -34,7 +34,7 @@ public class GeneralScript : MonoBehaviour
 		soundManagerRef = GameObject.Find("GeneralScript").GetComponent<SoundManager>();
 		cursorManager = gameObject.GetComponent<CursorManager>();
 		
-		Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		buttonManager = gameObject.GetComponent<ButtonsManager>();
 		

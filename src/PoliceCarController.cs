@@ -135,7 +135,7 @@ public class PoliceCarController : MonoBehaviour
 		rayCastDestinationBotDetect.localEulerAngles = Vector3.zero;
         
         inputer = new Inputer();
-        buttonsManager = GameObject.Find("GeneralScript").GetComponent<ButtonsManager>() as ButtonsManager;
+        buttonsManager = GameObject.Find("GeneralScript").GetComponent<ButtonsManager>();
         // These values overwrite whatever the inspector holds for this engine.
         engine.maxRPM = 320;
         engine.force = 40.0f;
@@ -211,7 +211,7 @@ public class PoliceCarController : MonoBehaviour
 		for(int i = 0;i < rayCastDestinationBot.childCount;i++)
 		{ 
 			// Probes are tried in creation order, so the left-most matching waypoint wins.
-			if(Physics.Linecast(rayCastOriginBot.position, rayCastDestinationBot.GetChild(i).position, out hit, (int)layerMask))
+			if(Physics.Linecast(rayCastOriginBot.position, rayCastDestinationBot.GetChild(i).position, out hit, layerMask))
 			{ 
                 if(hit.transform.gameObject.layer == LayerMask.NameToLayer("Waypoints"))
                 {
@@ -292,7 +292,7 @@ public class PoliceCarController : MonoBehaviour
         
         try
         {
-            if((bool)GeneralScript.soundManagerRef.policeAudioSource)
+            if(GeneralScript.soundManagerRef.policeAudioSource)
             {
                 if(!GeneralScript.soundManagerRef.policeAudioSource.clip && LevelManager.policeMission==true)
                 {
