@@ -5,69 +5,67 @@ public class TextManager {
 	/// Greedy word wrap that measures each candidate line with rotation zeroed, so the width is in
 	/// unrotated world units. The rotation is restored afterwards.
 	/// </summary>
-	public static void GetTextToMatchWidth(string stringId, TextMesh mesh, float width)
+	public static void GetTextToMatchWidth(string text, TextMesh mesh, float width)
 	{
-		string str = string.Empty;
-		string str2 = string.Empty;
-		string str3 = stringId;
-		string[] strArray = str3.Split(new char[] { ' ' });
-		for (int i = 0; i < strArray.Length; i++)
+		string wrappedText = string.Empty;
+		string currentLine = string.Empty;
+		string[] words = text.Split(' ');
+		for (int i = 0; i < words.Length; i++)
 		{
-			str2 = str2 + strArray[i] + " ";
-			mesh.text = str2;
+			currentLine = currentLine + words[i] + " ";
+			mesh.text = currentLine;
 			Vector3 eulerAngles = mesh.transform.eulerAngles;
 			mesh.transform.eulerAngles = new Vector3(0f, 0f, 0f);
-			float x = mesh.renderer.bounds.size.x;
+			float lineWidth = mesh.renderer.bounds.size.x;
 			mesh.transform.eulerAngles = eulerAngles;
-			if (x > width)
+			if (lineWidth > width)
 			{
 				// The overflowing word starts the next line. A single word wider than width still
 				// gets its own line.
-				str2 = strArray[i] + " ";
-				str = str + "\n" + strArray[i] + " ";
+				currentLine = words[i] + " ";
+				wrappedText = wrappedText + "\n" + words[i] + " ";
 			}
 			else
 			{
-				str = str + strArray[i] + " ";
+				wrappedText = wrappedText + words[i] + " ";
 			}
 		}
-		mesh.text = str;
+		mesh.text = wrappedText;
 	}
 
-	public static void GetTextToMatchCollider(string stringId, TextMesh mesh)
+	public static void GetTextToMatchCollider(string text, TextMesh mesh)
 	{
-		string str = string.Empty;
-		string str2 = string.Empty;
-		string str3 = stringId;
-		string[] strArray = str3.Split(new char[] { ' ' });
-		mesh.text = str3;
-		int num2 = 0;
+		string wrappedText = string.Empty;
+		string currentLine = string.Empty;
+		string[] words = text.Split(' ');
+		mesh.text = text;
+		int passes = 0;
 		// Each failed check shrinks characterSize by 0.001 and the text is rewrapped. The loop is
 		// capped at 100 passes, about a 0.1 total reduction.
-		while (!IsTextInsideMesh(mesh) && (num2 < 100))
+		while (!IsTextInsideMesh(mesh) && (passes < 100))
 		{
-			num2++;
-			str2 = string.Empty;
-			str = string.Empty;
-			for (int i = 0; i < strArray.Length; i++)
+			passes++;
+			currentLine = string.Empty;
+			wrappedText = string.Empty;
+			for (int i = 0; i < words.Length; i++)
 			{
-				str2 = str2 + strArray[i] + " ";
-				mesh.text = str2;
+				currentLine = currentLine + words[i] + " ";
+				mesh.text = currentLine;
 				Vector3 eulerAngles = mesh.transform.eulerAngles;
 				mesh.transform.eulerAngles = new Vector3(0f, 0f, 0f);
-				float x = mesh.renderer.bounds.size.x;
+				float lineWidth = mesh.renderer.bounds.size.x;
 				mesh.transform.eulerAngles = eulerAngles;
-				if (x > mesh.gameObject.collider.bounds.size.x)
+				if (lineWidth > mesh.gameObject.collider.bounds.size.x)
 				{
-					str2 = strArray[i] + " ";
-					str = str + "\n" + strArray[i] + " ";
+					currentLine = words[i] + " ";
+					wrappedText = wrappedText + "\n" + words[i] + " ";
 				}
 				else
 				{
-					str = str + strArray[i] + " ";
+					wrappedText = wrappedText + words[i] + " ";
 				}
 			}
-			mesh.text = str;
+			mesh.text = wrappedText;
 		}
 	}
 
