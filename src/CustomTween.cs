@@ -8,14 +8,14 @@ using System.Collections;
 public class CustomTween : MonoBehaviour {
 	
 	private GeneralScript generalScript;
-    private ButtonsManager generalPlay;
+    private ButtonsManager buttonsManager;
     private SoundManager soundManager;
     public static string test = "CEVAAAAAAAAAAA";
 
     // Use this for initialization
 	void Start () {
         generalScript = GameObject.Find("GeneralScript").GetComponent<GeneralScript>();
-        generalPlay = GameObject.Find("GeneralScript").GetComponent<ButtonsManager>();
+        buttonsManager = GameObject.Find("GeneralScript").GetComponent<ButtonsManager>();
         soundManager = GameObject.Find("GeneralScript").GetComponent<SoundManager>();
 	}
 	
@@ -179,9 +179,9 @@ public class CustomTween : MonoBehaviour {
         }
         else
         {
-            if (!generalPlay.playButton)
+            if (!buttonsManager.playButton)
             {
-                if (generalPlay.buttonPress == "Continue")
+                if (buttonsManager.buttonPress == "Continue")
                 {
                     // Menu instances are found by their prefab name plus "(Clone)", so
                     // currentInterface must hold the bare prefab name.
@@ -199,7 +199,7 @@ public class CustomTween : MonoBehaviour {
                     // Frees the assets of the destroyed menu.
                     Resources.UnloadUnusedAssets();
                 }
-                if (generalPlay.buttonPress == "Arcade")
+                if (buttonsManager.buttonPress == "Arcade")
                 {
 
                     Destroy(GameObject.Find(generalScript.currentInterface + "(Clone)"));
@@ -221,12 +221,12 @@ public class CustomTween : MonoBehaviour {
                         intro.transform.parent = GameObject.Find("Main Camera").transform;
                         intro.transform.localPosition = Vector3.zero;
                         intro.transform.localEulerAngles = Vector3.zero;
-                        generalPlay.interfataDeschisa = true;
+                        buttonsManager.interfataDeschisa = true;
                     }
                     
                     Resources.UnloadUnusedAssets();
                 }
-                if (generalPlay.buttonPress == "PlaySelect")
+                if (buttonsManager.buttonPress == "PlaySelect")
                 {
 
                     
@@ -244,7 +244,7 @@ public class CustomTween : MonoBehaviour {
                     Destroy(GameObject.Find("Loading(Clone)"));
                     Resources.UnloadUnusedAssets();
                 }
-                if (generalPlay.buttonPress == "Back")
+                if (buttonsManager.buttonPress == "Back")
                 {
                     if (generalScript.currentInterface == "CarSelect")
                     {
@@ -282,14 +282,14 @@ public class CustomTween : MonoBehaviour {
             }
             else
             {
-                if(generalPlay.buttonPress=="RestartLevel")
+                if(buttonsManager.buttonPress=="RestartLevel")
                 {
                     // LoadLevel takes effect at the end of the frame, so the assignments after it
                     // still run in this scene.
                     Application.LoadLevel("Level"+GeneralScript.currentLevel);
-                    generalPlay.buttonPress = "Pressed";
+                    buttonsManager.buttonPress = "Pressed";
                 }
-                else if(generalPlay.buttonPress=="Start")
+                else if(buttonsManager.buttonPress=="Start")
                 {
                         Application.LoadLevel("Level" + GeneralScript.currentLevel);
                 }
@@ -298,7 +298,7 @@ public class CustomTween : MonoBehaviour {
                     Application.LoadLevel("Level" + GeneralScript.currentLevel);
                 }
 
-                generalPlay.playButton = false;
+                buttonsManager.playButton = false;
 
                 Resources.UnloadUnusedAssets();
             }
@@ -310,7 +310,7 @@ public class CustomTween : MonoBehaviour {
         if (iLevel == 2)
         {
             print(iLevel);
-            generalPlay.setCamera(GameObject.Find("Main Camera"));
+            buttonsManager.setCamera(GameObject.Find("Main Camera"));
             // Here "(Clone)" is compared as part of the stored name; any other value falls through
             // to SelectLevel.
             if (generalScript.currentInterface == "TitleScreen(Clone)")
@@ -327,7 +327,7 @@ public class CustomTween : MonoBehaviour {
 
 
                 soundManager.AddLoopSound("MenuSound", true,1,true);
-                if (generalPlay.stopMusic == 1)
+                if (buttonsManager.stopMusic == 1)
                 {
                     soundManager.stopLoopSounds();
                 }
@@ -345,7 +345,7 @@ public class CustomTween : MonoBehaviour {
                 select.transform.localEulerAngles = Vector3.zero;
 
                 soundManager.AddLoopSound("MenuSound", true,1,true);
-                if (generalPlay.stopMusic == 1)
+                if (buttonsManager.stopMusic == 1)
                 {
                     soundManager.stopLoopSounds();
                 }
