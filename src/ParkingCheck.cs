@@ -7,7 +7,7 @@ public class ParkingCheck : MonoBehaviour {
 	/// <summary>
 	/// Starts true and is cleared on the first success, so the mission finishes only once.
 	/// </summary>
-	bool parked = true; //car is parked on bound
+	bool notParkedYet = true;
 	
 
 	// Use this for initialization
@@ -20,8 +20,8 @@ public class ParkingCheck : MonoBehaviour {
 	void LateUpdate () {
 		// The whole car box must be inside the spot, using min and max corners of the axis-aligned
 		// bounds, and speed must be below 1.
-		if (ContainBounds(bound, carCollider.collider.bounds) && parked && car.carVelocity < 1) {
-			parked = false;
+		if (ContainBounds(bound, carCollider.collider.bounds) && notParkedYet && car.carVelocity < 1) {
+			notParkedYet = false;
 			LevelManager.missionFinish = true;
 		}
 			
