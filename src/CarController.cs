@@ -429,9 +429,9 @@ public class CarController : MonoBehaviour
     void OnTriggerEnter (Collider other)
     {
         // For mission 2 this trigger name is "Mission2".
-        string mission1 = "Mission" + LevelManager.currentMission.ToString();
+        string missionName = "Mission" + LevelManager.currentMission.ToString();
 
-        if(other.collider.name == mission1 && LevelManager.timeOrDamageMission)
+        if(other.collider.name == missionName && LevelManager.timeOrDamageMission)
         {
             LevelManager.missionFinish = true;
         }
