@@ -67,8 +67,8 @@ public class PoliceCarController : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        // Starts braked; DetectCarInFront is the only place that clears this flag, and Update
-        // never calls it. Because the flag is static, it is shared by every police car.
+        // Starts braked; LevelManager clears this flag when the race of a police mission starts.
+        // Because the flag is static, it is shared by every police car.
         stopCar = true;
         
         playerCar = GameObject.Find("CenterOfMass").transform;
