@@ -103,39 +103,39 @@ public class BotController : MonoBehaviour
         // in child order, so index 0 has priority.
         for(int i = 0; i < 5; i++)
         {
-            Transform aux = new GameObject("Destination").transform;
-            aux.parent = transform.FindChild("Body").FindChild("RaycastDestinationBot");
+            Transform destination = new GameObject("Destination").transform;
+            destination.parent = transform.FindChild("Body").FindChild("RaycastDestinationBot");
 
             if(i == 0)
             {
-                aux.localPosition = new Vector3(-20.0f, 0.2f, 0.0f);
-                aux.RotateAround(rayCastOriginBot.position, Vector3.up, 20);
+                destination.localPosition = new Vector3(-20.0f, 0.2f, 0.0f);
+                destination.RotateAround(rayCastOriginBot.position, Vector3.up, 20);
             }
 
             if(i == 1)
             {
-                aux.localPosition = new Vector3(-20.0f, 0.2f, 0.0f);
-                aux.RotateAround(rayCastOriginBot.position, Vector3.up, 60);
+                destination.localPosition = new Vector3(-20.0f, 0.2f, 0.0f);
+                destination.RotateAround(rayCastOriginBot.position, Vector3.up, 60);
             }
 
             if(i == 2)
             {
-                aux.localPosition = new Vector3(0.0f, 0.2f, 20.0f);
+                destination.localPosition = new Vector3(0.0f, 0.2f, 20.0f);
             }
 
             if(i == 3)
             {
-                aux.localPosition = new Vector3(20.0f, 0.2f, 0.0f);
-                aux.RotateAround(rayCastOriginBot.position, Vector3.up, -60);
+                destination.localPosition = new Vector3(20.0f, 0.2f, 0.0f);
+                destination.RotateAround(rayCastOriginBot.position, Vector3.up, -60);
             }
 
             if(i == 4)
             {
-                aux.localPosition = new Vector3(20.0f, 0.2f, 0.0f);
-                aux.RotateAround(rayCastOriginBot.position, Vector3.up, -20);
+                destination.localPosition = new Vector3(20.0f, 0.2f, 0.0f);
+                destination.RotateAround(rayCastOriginBot.position, Vector3.up, -20);
             }
 
-            aux.localEulerAngles = Vector3.zero;
+            destination.localEulerAngles = Vector3.zero;
         }
 
         rayCastDestinationBotDetect = new GameObject("RaycastDestinationBotDetect").transform;

@@ -132,27 +132,27 @@ public class CarController : MonoBehaviour
         // side.
         for(int i = 0; i < 3; i++)
         {
-            Transform aux = new GameObject("Destination").transform;
-            aux.parent = transform.FindChild("Body").FindChild("RaycastDestination");
+            Transform destination = new GameObject("Destination").transform;
+            destination.parent = transform.FindChild("Body").FindChild("RaycastDestination");
 
             if(i == 0)
             {
-                aux.localPosition = new Vector3(0.0f, 0.2f, -10.0f);
-                aux.RotateAround(rayCastDestination.position,Vector3.up,10);
+                destination.localPosition = new Vector3(0.0f, 0.2f, -10.0f);
+                destination.RotateAround(rayCastDestination.position,Vector3.up,10);
             }
 
             if(i == 1)
             {
-                aux.localPosition = new Vector3(0.0f, 0.2f, -10.0f);
+                destination.localPosition = new Vector3(0.0f, 0.2f, -10.0f);
             }
 
             if(i == 2)
             {
-                aux.localPosition = new Vector3(0.0f, 0.2f, -10.0f);
-                aux.RotateAround(rayCastDestination.position,Vector3.up,-10);
+                destination.localPosition = new Vector3(0.0f, 0.2f, -10.0f);
+                destination.RotateAround(rayCastDestination.position,Vector3.up,-10);
             }
             
-            aux.localEulerAngles = Vector3.zero;
+            destination.localEulerAngles = Vector3.zero;
         }
 
         collisionActive = true;
