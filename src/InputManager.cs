@@ -105,9 +105,9 @@ public class InputManager : MonoBehaviour
 
                 RaycastHit currentHit;
 
-                Ray currentMousePoint = Camera.main.ScreenPointToRay(currentTouch.position);
+                Ray touchRay = Camera.main.ScreenPointToRay(currentTouch.position);
 
-                if(Physics.Raycast(currentMousePoint, out currentHit, Mathf.Infinity, 1 << LayerMask.NameToLayer("Controls")))
+                if(Physics.Raycast(touchRay, out currentHit, Mathf.Infinity, 1 << LayerMask.NameToLayer("Controls")))
                 {
                     if(currentHit.collider.name == "Brake")
                     {
